@@ -1,0 +1,7 @@
+namespace Loc.HibernateMini.IFaces
+{
+    public interface IPersistent
+    {
+        int Id { get; set; }
+    }
+}
